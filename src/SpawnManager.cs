@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Drops a clone of the block prefab from its own height in a random column, columns 55 apart, every
-/// interval seconds until its coroutines are stopped.
+/// Drops a clone of the block prefab from its own height every interval seconds, in a random column
+/// (55 apart, up to columns on either side of it), until its coroutines are stopped.
 /// </summary>
 public class SpawnManager : MonoBehaviour {
 
