@@ -38,7 +38,7 @@ public class MoveEnmy : MonoBehaviour {
 
 		// Tilt swings between the start angle and zValue degrees away, in step with the sweep
 		// since both share time and ping-pong.
-		iTween.RotateTo(gameObject, iTween.Hash("rotation", new Vector3(transform.localRotation.x, transform.localRotation.y, transform.localRotation.z-zValue),
+		iTween.RotateTo(gameObject, iTween.Hash("rotation", new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, transform.localEulerAngles.z-zValue),
 		                                        "time", time,
 		                                        "looptype", iTween.LoopType.pingPong,
 		                                        "easetype", iTween.EaseType.linear,

@@ -27,13 +27,7 @@ public struct Vector3 {
 }
 
 public struct Quaternion {
-	public float x, y, z, w;
-	public static readonly Quaternion identity = Euler(0, 0, 0);
-	// Turns about z, then x, then y, as Unity does.
-	public static Quaternion Euler(float ex, float ey, float ez) {
-		float h = MathF.PI / 360, sx = MathF.Sin(ex * h), cx = MathF.Cos(ex * h), sy = MathF.Sin(ey * h), cy = MathF.Cos(ey * h), sz = MathF.Sin(ez * h), cz = MathF.Cos(ez * h);
-		return new Quaternion { x = cy * sx * cz + cx * sy * sz, y = cx * sy * cz - cy * sx * sz, z = cx * cy * sz - sx * sy * cz, w = cx * cy * cz + sx * sy * sz };
-	}
+	public static readonly Quaternion identity;
 }
 
 public struct Color {
@@ -150,7 +144,6 @@ public class Transform : Component {
 	Transform up;
 	internal List<Transform> children = new List<Transform>();
 	public Vector3 localPosition, localEulerAngles, localScale = Vector3.one;
-	public Quaternion localRotation => Quaternion.Euler(localEulerAngles.x, localEulerAngles.y, localEulerAngles.z);
 	public Vector3 position {
 		get => up == null ? localPosition : up.position + localPosition;
 		set => localPosition = up == null ? value : value - up.position;
