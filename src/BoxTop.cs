@@ -15,8 +15,8 @@ public class BoxTop : MonoBehaviour {
 	}
 
 	void OnTriggerEnter2D(Collider2D collision) {
-		PlayerParent prop = collision.gameObject.GetComponent<PlayerParent>() as PlayerParent;
-		if (prop != null) {
+		PlayerParent player = collision.gameObject.GetComponent<PlayerParent>();
+		if (player != null) {
 			Debug.Log("OnTriggerEnter2D - BoxTop");
 		}
 	}

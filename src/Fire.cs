@@ -31,10 +31,10 @@ public class Fire : MonoBehaviour {
 	/// Each hit adds one point, and the HUD receives the new running total.
 	/// </summary>
 	void OnTriggerEnter(Collider collider) {
-		Prop prop = collider.gameObject.GetComponent<Prop>() as Prop;
+		Prop prop = collider.gameObject.GetComponent<Prop>();
 		if (prop != null) {
 			Constant.score++;
-			GameObject.Find ("HUD").gameObject.GetComponent<HUD>().addScore(Constant.score);
+			GameObject.Find ("HUD").GetComponent<HUD>().addScore(Constant.score);
 			Destroy(gameObject);
 		}
 }

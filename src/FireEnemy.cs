@@ -29,8 +29,8 @@ public class FireEnemy : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider collider) {
 
-		GamePlayer prop = collider.gameObject.GetComponent<GamePlayer>() as GamePlayer;
-		if (prop != null) {
+		GamePlayer player = collider.gameObject.GetComponent<GamePlayer>();
+		if (player != null) {
 			// Disabling the collider stops further triggers during the rest of this frame before
 			// Destroy takes effect.
 			gameObject.collider.enabled = false;

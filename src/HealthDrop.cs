@@ -28,7 +28,7 @@ public class HealthDrop : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider collider) {
 		
-		GamePlayer player = collider.gameObject.GetComponent<GamePlayer>() as GamePlayer;
+		GamePlayer player = collider.gameObject.GetComponent<GamePlayer>();
 		if (player != null) {
 			// Turned off so the same pickup cannot trigger twice before removal.
 			transform.collider.enabled = false;

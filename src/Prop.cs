@@ -15,7 +15,7 @@ public class Prop : MonoBehaviour {
 	private string[] BOXES={"spikes","spikes1","spikes-2","spike-3","spike-4"};
 	void Start () 
 	{
-		touchAnimation.gameObject.SetActive(false);
+		touchAnimation.SetActive(false);
 		int k = UnityEngine.Random.Range(0,5);
 		// Thresholds are checked from highest down; at score 0 the prefab's own sprite is kept.
 		if(Constant.score > 180)
@@ -112,11 +112,11 @@ public class Prop : MonoBehaviour {
 		// isAnimPlayed makes the touch animation play at most once per block.
 		if(!isAnimPlayed)
 		{
-			touchAnimation.gameObject.SetActive(true);
+			touchAnimation.SetActive(true);
 			tk2dSpriteAnimator tk2dsa = touchAnimation.GetComponent<tk2dSpriteAnimator>();
 			tk2dsa.Play();
 			yield return new WaitForSeconds(0.3f);
-			touchAnimation.gameObject.SetActive(false);
+			touchAnimation.SetActive(false);
 			Debug.Log("playTouchAnimation After SetActive (false)");
 		}
 	}

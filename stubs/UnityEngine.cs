@@ -103,7 +103,6 @@ public class GameObject : Object {
 		foreach (Type t in components) AddComponent(t);
 		Engine.objects.Add(this);
 	}
-	public GameObject gameObject => this;
 	public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 	internal bool gone => destroyed || transform.parent != null && transform.parent.gameObject.gone;
 	public Collider collider => GetComponent<Collider>();
