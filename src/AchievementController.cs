@@ -61,8 +61,7 @@ public class AchievementController : MonoBehaviour
 					if (achievements.Length > 0) 
 					{
 						Debug.Log("Got " + achievements.Length + " achievement instances");
-						string myAchievements = "My achievements:\n";      
-						Debug.Log(myAchievements);
+						Debug.Log("My achievements:\n");
 					} 
 					else
 						Debug.Log("No achievements returned");
@@ -70,7 +69,7 @@ public class AchievementController : MonoBehaviour
 				
 			});
 		}
-		catch(UnityException e)
+		catch(UnityException)
 		{
 			Debug.Log("achievements unlock error");
 		}
@@ -103,7 +102,7 @@ public class AchievementController : MonoBehaviour
 	                });
 	            }
 		}
-		catch(UnityException e)
+		catch(UnityException)
 		{
 			Debug.Log("achievements unlock error");
 		}
@@ -136,7 +135,7 @@ public class AchievementController : MonoBehaviour
 				});
 			}
 		}
-		catch(UnityException e)
+		catch(UnityException)
 		{
 			Debug.Log("achievements unlock error");
 		}
@@ -189,8 +188,7 @@ public class AchievementController : MonoBehaviour
 				{
 					if (achievements.Length > 0) {
 						Debug.Log("Got " + achievements.Length + " achievement instances");
-						string myAchievements = "My achievements:\n";      
-						Debug.Log(myAchievements);
+						Debug.Log("My achievements:\n");
 					}
 					else
 						Debug.Log("No achievements returned");

@@ -190,7 +190,6 @@ public class PlayerParent : MonoBehaviour
 	}
 	private IEnumerator showBreakAnimation()
 	{
-		Vector3 vect=new Vector3(transform.position.x,transform.position.y,transform.position.z);
 		breakAnimator.gameObject.SetActive (true);
 		breakAnimator.Play("BreakBallClip");
 		yield return new WaitForSeconds(0.4f);

@@ -16,7 +16,6 @@ public class Prop : MonoBehaviour {
 	void Start () 
 	{
 		touchAnimation.SetActive(false);
-		int k = UnityEngine.Random.Range(0,5);
 		// Thresholds are checked from highest down; at score 0 the prefab's own sprite is kept.
 		if(Constant.score > 180)
 		{
