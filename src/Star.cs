@@ -9,7 +9,7 @@ public class Star : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Moves down at 800 per second until paused and is destroyed once y is below -MaxY.
+	/// Moves down at speed per second until paused and is destroyed once y is below -MaxY.
 	/// </summary>
 	void Update () {
 		if(Constant.gameInPauseState)
